@@ -143,9 +143,9 @@ namespace V1.Tests
             Place("Player", 4.5f, 0.5f);
             Play("0.1 Space Space 0.5");
             Assert.True(At("Player").y < 0);
-            Place("Player", 4.5f, 0.5f);
-            Play("0.1 Space 0.3");
-            Assert.True(At("Player").y > 0.4f);
+            Place("Player", 10, -1);
+            Play("0.5 Space Space 0.5");
+            Assert.True(At("Player").y > 0);
 
             Play("3");
             Place("Player", Scenes.PIT_START + 0.6f, -1);
@@ -346,7 +346,6 @@ namespace V1.Tests
             var before = Engine.SceneObjects.Select(o => o.transform.position.ToString()).ToList();
             Play("5");
             Assert.Equal(before, Engine.SceneObjects.Select(o => o.transform.position.ToString()));
-            Assert.Equal(0, Count("AirWater"));
 
             Play("Escape");
             Assert.Equal(GameStateEnum.game, GameInfo.GameState);

@@ -43,7 +43,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 up => new Vector3(0, 1, 0);
         public static Vector3 back => new Vector3(0, 0, -1);
 
