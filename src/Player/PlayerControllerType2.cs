@@ -74,9 +74,9 @@ namespace V1.Player
 
         void UpdateMoving()
         {
-            // TransformDirection takes the x-scale sign into account, so a flipped player moves
+            // TransformVector takes the x-scale sign into account, so a flipped player moves
             // left.
-            _pawn.position += _pawn.TransformDirection(1, 0, 0) * PC_X_SPEED * _deltaTime;
+            _pawn.position += _pawn.TransformVector(1, 0, 0) * PC_X_SPEED * _deltaTime;
         }
 
         protected override void UpdateNextLevel()

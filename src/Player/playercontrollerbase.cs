@@ -366,6 +366,9 @@ namespace V1.Player
         {
             StopAllCoroutines();
             _blink = false;
+            // Blink may be stopped with the sprite hidden.
+            _color.a = 1;
+            _sprite.color = _color;
         }
 
         /// <summary>
