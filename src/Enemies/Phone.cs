@@ -14,7 +14,7 @@ namespace V1.Enemies
 
     protected override void Shoting()
     {
-      _heading = Player.position - (Vector3)_pawn.position;
+      _heading = Player.position - _pawn.position;
       // Division by zero magnitude if the player sits exactly on the enemy.
       _direction = _heading / _heading.magnitude;
 

@@ -135,7 +135,7 @@ namespace V1.Player
 
       // Base speed is 3 units per second plus the accelerator offset, so braking at -2 slows the
       // rider to 1.
-      _pos.x += _deltaTime * (3f + _speed);
+      _pos.x += _deltaTime * (PC_X_SPEED + _speed);
 
       // Если на пути нет препятствия.
       _hit = Physics2D.Raycast( _pos, Vector2.down, 10f, _lmPhysics );
